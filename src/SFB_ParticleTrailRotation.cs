@@ -1,0 +1,24 @@
+using UnityEngine;
+
+#pragma warning disable CS0169
+#pragma warning disable CS0414
+public class SFB_ParticleTrailRotation : MonoBehaviour {
+
+    public Vector3 rotationSpeed;
+    public bool local = true;
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (local == true)
+        {
+            // rotationSpeed is Euler degrees per second, about the object's own axes here and the
+            // world axes below.
+            transform.Rotate(rotationSpeed * Time.deltaTime);
+        }
+        else
+        {
+            transform.Rotate(rotationSpeed * Time.deltaTime, Space.World); 
+        }
+    }
+}
