@@ -196,7 +196,7 @@ public class PlayerControl : MonoBehaviour
 
     void FixedUpdate()
     {
-        carRigidbody.AddRelativeForce(0, 0, moveForce * moveSpeed);
+        carRigidbody.AddRelativeForce(0, 0, moveForce * gameManger.getMoveForce());
         carRigidbody.AddRelativeTorque(0, turnForce * turnSpeed, 0);
     }
 
