@@ -194,6 +194,7 @@ namespace UnityEngine
 			scene = next = null;
 			time = frame = 0;
 			QuitCalled = false;
+			Random.numbers = new System.Random(1);
 		}
 
 		/// <summary>Ends every object that is not kept across loads and builds the named scene.</summary>

@@ -98,7 +98,7 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static readonly System.Random numbers = new System.Random();
+		internal static System.Random numbers = new System.Random();
 
 		public static float Range(float min, float max) => min + (float)numbers.NextDouble() * (max - min);
 
