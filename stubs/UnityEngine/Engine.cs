@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -69,7 +68,7 @@ namespace UnityEngine
 		internal bool started;
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
-		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+		public string tag => gameObject.tag;
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 
@@ -154,7 +153,7 @@ namespace UnityEngine
 		public static void Quit() => Engine.QuitCalled = true;
 	}
 
-	/// <summary>The host's part, not Unity's API: scenes, input, frames and a reset between runs.</summary>
+	/// <summary>The host's part, not Unity's API: scenes, input, frames, and a reset between runs that also fixes the random seed.</summary>
 	public static class Engine
 	{
 		class Routine
