@@ -41,7 +41,7 @@ public class LevelManager : MonoBehaviour {
 			Debug.Log ("A Pressed");
 		}
 		// Stick moves are locked for 0.2 seconds after each step so one push doesn't skip several
-		// items. Submit isn't locked, so holding it can call menuSelected again on later frames.
+		// items. A choice that fades out turns the menu off, so holding Submit chooses only once.
 		if (menuActive && !pauseSelection) {
 			if (Input.GetAxis ("Vertical_P1") > 0.8f) {
 				moveSelectionUp ();
@@ -191,6 +191,7 @@ public class LevelManager : MonoBehaviour {
 	IEnumerator MMSelector(){
 		// Clearing FadeIn starts the fade-out; the animator must drive the overlay alpha to
 		// exactly 1 or the load never happens.
+		menuActive = false;
 		fadeAni.SetBool ("FadeIn", false);
 		yield return new WaitUntil(() => fadeOutTex.color.a == 1);
 		Debug.Log ("FARTING");

@@ -87,7 +87,7 @@ public class JobTests
 		Open("MAINMENU");
 		Play("0.02 Vertical_P1=" + stick);
 		Play("0.3");
-		Play("0.02 Submit_P1=1");
+		Play("0.1 Submit_P1=1");
 		Play("1.1");
 		Assert.Equal(scene, Scene);
 		Assert.Equal(quit, Engine.QuitCalled);
