@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 #pragma warning disable CS0169
-#pragma warning disable CS0414
 /// <summary>
 /// Drives one car from its own set of input axes, so two cars can share one scene. The tag, Player1
 /// or Player2, picks which player's sounds and respawn it uses.

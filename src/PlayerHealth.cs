@@ -3,7 +3,6 @@ using UnityEngine;
 
 
 #pragma warning disable CS0169
-#pragma warning disable CS0414
 /// <summary>
 /// Health settings are public so each car can set them in the Inspector. Health starts at 100.
 /// </summary>

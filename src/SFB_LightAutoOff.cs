@@ -1,7 +1,5 @@
 using UnityEngine;
 
-#pragma warning disable CS0169
-#pragma warning disable CS0414
 /// <summary>
 /// Needs a Light on the same object.
 /// </summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 #pragma warning disable CS0169
-#pragma warning disable CS0414
 public class SFB_LightColorChange : MonoBehaviour {
 
     public Color[] colors;

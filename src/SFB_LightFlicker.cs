@@ -1,7 +1,5 @@
 using UnityEngine;
 
-#pragma warning disable CS0169
-#pragma warning disable CS0414
 public class SFB_LightFlicker : MonoBehaviour {
 
     public float flickerMin = 0.1f;

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-#pragma warning disable CS0169
-#pragma warning disable CS0414
 public class ScoreManager : MonoBehaviour {
     public int p1Score;
     public int p2Score;

@@ -1,8 +1,6 @@
 using UnityEngine;
 
 
-#pragma warning disable CS0169
-#pragma warning disable CS0414
 public class Spike : MonoBehaviour {
 
     private GameManager gameManger;

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-#pragma warning disable CS0169
-#pragma warning disable CS0414
 public class TextScript : MonoBehaviour {
 
     Text text;
