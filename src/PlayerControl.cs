@@ -17,7 +17,7 @@ public class PlayerControl : MonoBehaviour
     public float moveSpeed;
     public float turnSpeed;
 
-    private GameManager gameManger;
+    private GameManager gameManager;
     private bool isGrounded;
     public GameObject death;
     public GameObject death2;
@@ -42,17 +42,17 @@ public class PlayerControl : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        gameManger = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameManager>();
+        gameManager = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameManager>();
         carRigidbody = GetComponent<Rigidbody>();
-        moveSpeed = gameManger.getMoveForce();
-        turnSpeed = gameManger.getTurnForce();
-        boostSpeed = gameManger.getBoostSpeed();
-        death = gameManger.getDeath();
-        death2 = gameManger.getDeath2();
-        spike = gameManger.getSpike();
+        moveSpeed = gameManager.getMoveForce();
+        turnSpeed = gameManager.getTurnForce();
+        boostSpeed = gameManager.getBoostSpeed();
+        death = gameManager.getDeath();
+        death2 = gameManager.getDeath2();
+        spike = gameManager.getSpike();
         isAlive = true;
 
-        boostCoolDown = gameManger.getBoostCoolDown();
+        boostCoolDown = gameManager.getBoostCoolDown();
         nextBoost = 0;
 
         // player stays null for any other tag. Such a car takes the P2 sound branches, and
@@ -180,13 +180,13 @@ public class PlayerControl : MonoBehaviour
         {
             transform.rotation = Quaternion.LookRotation(new Vector3(-1, 0, 0));
             transform.position = new Vector3(19, 0, 0);
-            gameManger.addScore("P1");
+            gameManager.addScore("P1");
         }
         else if(player == "P2")
         {
             transform.rotation = Quaternion.LookRotation(new Vector3(1, 0, 0));
             transform.position = new Vector3(-19, 0, 0);
-            gameManger.addScore("P2");
+            gameManager.addScore("P2");
         }
         carRigidbody.velocity = Vector3.zero;
         enabled = true;
@@ -195,7 +195,7 @@ public class PlayerControl : MonoBehaviour
 
     void FixedUpdate()
     {
-        carRigidbody.AddRelativeForce(0, 0, moveForce * gameManger.getMoveForce());
+        carRigidbody.AddRelativeForce(0, 0, moveForce * gameManager.getMoveForce());
         carRigidbody.AddRelativeTorque(0, turnForce * turnSpeed, 0);
     }
 

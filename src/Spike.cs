@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class Spike : MonoBehaviour {
 
-    private GameManager gameManger;
+    private GameManager gameManager;
     public float spikeSpeed;
 
     float startTime;
@@ -20,8 +20,8 @@ public class Spike : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        gameManger = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameManager>();
-        spikeSpeed = gameManger.getSpikeSpeed();
+        gameManager = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameManager>();
+        spikeSpeed = gameManager.getSpikeSpeed();
         startTime = Time.time;
         finalPos = new Vector3(transform.position.x, transform.position.y+5, transform.position.z);
         // The rise is always 5 units long, e.g. with spikeSpeed 10 it takes 0.5 s. Lerp clamps, so
